@@ -8,10 +8,7 @@ namespace MainPanel.Code
     class productPic
     {
         private OpenFileDialog openFileDialog1 = new OpenFileDialog() ;
-        /// <summary>
-        /// An OpenFileDialog is used here, so the chosen output file must already exist.
-        /// </summary>
-        private OpenFileDialog saveFileDialog1 = new OpenFileDialog();
+        private SaveFileDialog saveFileDialog1 = new SaveFileDialog();
 
         public void LoadPicXml()
         {
