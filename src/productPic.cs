@@ -26,8 +26,8 @@ namespace MainPanel.Code
                     XmlElement picNeed = doc.CreateElement("image");
                     // The whole file is read into one array sized from the stream length;
                     // Convert.ToInt32 throws for files of 2 GB or more.
-                    FileStream pStream = new FileStream(openFileDialog1.FileName, FileMode.Open);                            // 将图片读取到流当中。  
-                    BinaryReader bReader = new BinaryReader(pStream);
+                    using FileStream pStream = new FileStream(openFileDialog1.FileName, FileMode.Open);                            // 将图片读取到流当中。  
+                    using BinaryReader bReader = new BinaryReader(pStream);
                     byte[] itmes = new byte[bReader.BaseStream.Length];
                     bReader.Read(itmes, 0, Convert.ToInt32(bReader.BaseStream.Length));
                     String sBase64 = Convert.ToBase64String(itmes);
@@ -57,10 +57,10 @@ namespace MainPanel.Code
                     int bytSize = 1044;
                     // Reads the file written by LoadPicXml, so that method must have run first or
                     // the reader fails on open.
-                    XmlTextReader xReader = new XmlTextReader(Application.StartupPath + "\\docSave.xml");
+                    using XmlTextReader xReader = new XmlTextReader(Application.StartupPath + "\\docSave.xml");
                     xReader.XmlResolver = null;
-                    FileStream fStream = new FileStream(saveFileDialog1.FileName, FileMode.Create);
-                    BinaryWriter bWritter = new BinaryWriter(fStream);
+                    using FileStream fStream = new FileStream(saveFileDialog1.FileName, FileMode.Create);
+                    using BinaryWriter bWritter = new BinaryWriter(fStream);
                     byte[] bBuffer = new byte[bytSize];
                     while (xReader.Read())
                     {

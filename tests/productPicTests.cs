@@ -12,6 +12,13 @@ namespace MainPanel.Tests
     {
         private string dir = Application.StartupPath;
 
+        // Starts Mono's timer thread while the tests run: the runner's Task.Delay after the last
+        // test would otherwise start it during shutdown, which now and then aborts the process.
+        static productPicTests()
+        {
+            System.Threading.Tasks.Task.Delay(1);
+        }
+
         // Sets the file name on the job's own dialog, then lets a timer press the AcceptButton
         // of the newest open form (the dialog, then the message box) while the job runs; after
         // four presses it closes them, so a job that keeps asking fails instead of hanging.
